@@ -195,6 +195,7 @@ public class PopUp : MonoBehaviour
 
     public void showRewardedAd()
     {
+        IntegrationManager.Instance.ShowUnityAds_RewardedVideo();
     }
 
     void UIUpdate()

@@ -21,7 +21,7 @@ public class WWWFormScore : MonoBehaviour {
 		Galvelia,
 		Velrodex
 	}
-    Text Status;
+    public Text Status;
 
 	private string highscore_url = "www.games-portal.example/xee/subscribe.php";
 	private string playName = "Player 1";

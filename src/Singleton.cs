@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The scene's one T, made on a new object when the scene has none, so callers use Instance unchecked.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+	static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = FindObjectOfType<T>();
+			if (instance == null)
+				instance = new GameObject(typeof(T).Name).AddComponent<T>();
+			return instance;
+		}
+	}
+}

@@ -8,10 +8,11 @@ using System.Threading;
 using UnityEngine;
 
 /// <summary>
-/// The host's part: lays the scene out, runs a frame, then reads typed lines. "wait S" runs S seconds
-/// in real time and shows where the top-level objects that moved are. "OBJECT.METHOD [ARG]" sends that message as
-/// a click, an animation event or a joystick button would; a method of several parameters takes ARG as
-/// words. For a contact message ARG names the other object. A line starting with # is a comment.
+/// The host's part: lays the scene out, runs a frame, then reads typed lines. "wait S" runs S seconds in
+/// real time and shows where the top-level objects that moved are. "OBJECT.METHOD [ARG]" sends that
+/// message as a click, an animation event or a joystick button would; a method of several parameters
+/// takes ARG as words, and for a contact message ARG names the other object. An engine class may stand
+/// for OBJECT ("PlayerPrefs.SetString KEY VALUE"). A line starting with # is a comment.
 /// </summary>
 public static class Program
 {
@@ -28,7 +29,7 @@ public static class Program
 	{
 		Match wait = Regex.Match(line, @"^\s*wait\s+([\d.]+)\s*$");
 		Match send = Regex.Match(line, @"^\s*(.+?)\.(\w+)(?:\s+(.*?))?\s*$");
-		// An engine class names a stored setting, as a device would keep it: PlayerPrefs.SetString KEY VALUE.
+		// A setting the device would have kept: PlayerPrefs.SetString KEY VALUE.
 		Type engineClass = send.Success ? typeof(Engine).Assembly.GetType("UnityEngine." + send.Groups[1].Value) : null;
 		try
 		{

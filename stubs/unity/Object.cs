@@ -193,7 +193,6 @@ namespace UnityEngine
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 position
 		{

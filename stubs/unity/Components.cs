@@ -197,14 +197,10 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material;
-		public float startWidth, endWidth;
 		readonly Vector3[] positions = new Vector3[2];
 
-		public void SetWidth(float start, float end)
-		{
-			startWidth = start;
-			endWidth = end;
-		}
+		// Nothing is drawn, so a width changes nothing.
+		public void SetWidth(float start, float end) { }
 
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 		public Vector3 GetPosition(int index) { return positions[index]; }

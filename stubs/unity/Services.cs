@@ -13,15 +13,13 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public float progress;
-		public bool isDone;
-		internal override bool Ready(float since) { return isDone; }
+		internal override bool Ready(float since) { return progress >= 1; }
 	}
 
 	/// <summary>The request runs when it is made; the coroutine that yields it goes on in the next frame.</summary>
 	public class WWW : YieldInstruction
 	{
 		public readonly string text = "", error;
-		public readonly bool isDone = true;
 
 		public WWW(string url)
 		{
@@ -102,7 +100,6 @@ namespace UnityEngine.SceneManagement
 				yield return null;
 				operation.progress = Math.Min(1, operation.progress + 0.05f);
 			}
-			operation.isDone = true;
 			Debug.Log("Scene loaded: " + sceneName);
 		}
 	}

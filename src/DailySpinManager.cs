@@ -32,7 +32,7 @@ public class DailySpinManager : MonoBehaviour
 		return DateTime.Now - DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("LastSpin")));
 	}
 
-	// The time passed since LastSpin; the screen subtracts it from 23:59:60.
+	// The time passed since LastSpin; the screen subtracts it from 23:59:59.
 	public int hours()
 	{
 		return (int)SinceLastSpin().TotalHours;

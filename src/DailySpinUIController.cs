@@ -69,10 +69,10 @@ public class DailySpinUIController : MonoBehaviour
 
 		if (manager.isSpinAvailable==false)
 		{
-			// The countdown is plain subtraction. hours 5, Min 20, Sec 10 shows "18:39:50".
+			// The countdown is plain subtraction from 23:59:59. hours 5, Min 20, Sec 10 shows "18:39:49".
 			HR.text=  (23 - manager.hours ()).ToString();
 			Min.text  = ":"+(59 - manager.Min ()).ToString();
-			Sec.text =  ":"+(60- manager.Sec ()).ToString();
+			Sec.text =  ":"+(59- manager.Sec ()).ToString();
 
 			FreeSpinPanel.SetActive(false);
 			BuyPanel.SetActive(true);
@@ -163,8 +163,8 @@ public class DailySpinUIController : MonoBehaviour
 		// With val false the spin count and day rollover are left alone.
 		if(val)
 		{
-			// spinsAvailable starts at 0 and changes only in the else branch, so it holds the
-			// count after the last consumed spin.
+			// A stored spin is used first; with none left, the day's free spin is.
+			spinsAvailable = storeManager.GetTotalSpins();
 			if (spinsAvailable <= 0) 
 			{
 				manager.UpdateNextDay ();

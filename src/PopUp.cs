@@ -16,6 +16,7 @@ public class PopUp : MonoBehaviour
     IntegrationManager integrationManager;
 
     private TopBarUI topBarUI;
+    bool isClosing;
 
     void Start ()
     {
@@ -42,6 +43,9 @@ public class PopUp : MonoBehaviour
 
     public void PopUpAction ()
     {
+        // A tap while the pop-up is closing would run its action a second time.
+        if (isClosing)
+            return;
 
         // The sound controller may be absent, so the click sound is skipped rather than required.
         if (Singleton<GameController>.Instance.soundController != null)
@@ -156,6 +160,7 @@ public class PopUp : MonoBehaviour
             IntegrationManager.Instance.UpdateAnalytics("Notification");
 
             Constants.SetTotalCash(100);
+            topBarUI.TotalCashUI();
 
             closePopUp();
         }
@@ -204,11 +209,12 @@ public class PopUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroy takes effect 0.2 seconds later, so the pop-up stays on screen and can still be
-    /// pressed during that time.
+    /// Destroy takes effect 0.2 seconds later, so the pop-up stays on screen during that time, but
+    /// its action no longer runs.
     /// </summary>
     public void closePopUp ()
     {
+        isClosing = true;
         if (Singleton<GameController>.Instance.soundController != null)
         {
             Singleton<GameController>.Instance.soundController.ButtonClick();

@@ -61,6 +61,7 @@ public class RopeRay : MonoBehaviour {
 				GameObject playerF = GameObject.Find("Fighter Player");
 				if(playerF)
 				{
+					lineStartPoint = playerF.transform;
 					playerF.GetComponent<UnityEngine.NavMeshAgent>().enabled = false;
 					playerF.GetComponent<PlayerCtrl>().StartFlying();
 				}

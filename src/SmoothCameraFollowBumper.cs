@@ -33,6 +33,9 @@ public class SmoothCameraFollowBumper : MonoBehaviour {
 	/// object's position.
 	/// </summary>
 	IEnumerator CameraSetup(){
+		while(GameObject.FindGameObjectWithTag("CameraLookAt") == null){
+			yield return null;
+		}
 		while(target == null){
 			target = GameObject.FindGameObjectWithTag("CameraLookAt").transform;
 		}
@@ -48,6 +51,9 @@ public class SmoothCameraFollowBumper : MonoBehaviour {
 
 	void FixedUpdate()
 	{   
+		// CameraSetup may still be waiting for the target.
+		if (target == null)
+			return;
 
 		// calculate the current & target rotations
 		Vector3 wantedPosition = target.TransformPoint(0, height, -distance);
@@ -71,7 +77,7 @@ public class SmoothCameraFollowBumper : MonoBehaviour {
 		}
 
 		// move towards the wanted position
-		transform.position = Vector3.Lerp (transform.position, wantedPosition, Time.deltaTime * 5);
+		transform.position = Vector3.Lerp (transform.position, wantedPosition, Time.deltaTime * damping);
 
 		// Look at target
 		Vector3 lookPosition = target.TransformPoint(targetLookAtOffset);

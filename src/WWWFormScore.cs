@@ -45,7 +45,7 @@ public class WWWFormScore : MonoBehaviour {
 
     /// <summary>
     /// Without a "PlayerGPS" key the request goes to the default URL, with no query values. When
-    /// the key exists, the values are appended to the query as they are.
+    /// the key exists, the values are appended to the query, the stored ones escaped.
     /// </summary>
     public IEnumerator PushData()
     {
@@ -53,10 +53,8 @@ public class WWWFormScore : MonoBehaviour {
         {
             Email=PlayerPrefs.GetString("PlayerGPS");
 			Name = Account.ToString();
-			// Reads the literal "Country" key rather than playerPrefsKey. The two match only while
-			// playerPrefsKey keeps its default.
-			City = PlayerPrefs.GetString("Country");
-			highscore_url = "http://www.games-portal.example/xee/subscribe.php?name="+Name+"&email="+Email+"&city="+City;
+			City = PlayerPrefs.GetString(playerPrefsKey);
+			highscore_url = "http://www.games-portal.example/xee/subscribe.php?name="+Name+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
         }
 
         WWW www = new WWW(highscore_url);
@@ -105,9 +103,9 @@ public class WWWFormScore : MonoBehaviour {
 
         }
 
-        // Stops early only if the full wait ran out and the status is Failed. In every other case
-        // it goes on to read lastData.
-        if (maximumWait < 1 && Input.location.status == LocationServiceStatus.Failed)
+        // Stops early if the full wait ran out or the status is Failed. Otherwise it goes on to
+        // read lastData.
+        if (maximumWait < 1 || Input.location.status == LocationServiceStatus.Failed)
         {
             Status.text = "Input location Stop";
 
@@ -129,6 +127,7 @@ public class WWWFormScore : MonoBehaviour {
         if (www.error != null)
         {
             Status.text = www.error;
+            yield break;
         }
 
         XmlDocument reverseGeocodeResult = new XmlDocument();

@@ -19,7 +19,8 @@ public class Jobs : SceneTest
 		int amount = int.Parse(Regex.Match(reward, @"\d+").Value);
 		Assert.Equal(reward.Contains("Cash") ? amount : 0, Constants.GetTotalCash());
 		Assert.Equal(reward.Contains("Missile") ? amount : 0, PlayerPrefs.GetInt("TotalMissile"));
-		Assert.Equal(reward.Contains("pin") ? 2 : 1, PlayerPrefs.GetInt("TotalSpins"));
+		// The spin used the stored one.
+		Assert.Equal(reward.Contains("pin") ? 1 : 0, PlayerPrefs.GetInt("TotalSpins"));
 		Do("DailySpin.rewardOK", "wait 0.1");
 		Assert.True(spin.ClaimPanel.activeSelf);
 		Assert.Equal("23", spin.HR.text);
@@ -48,7 +49,8 @@ public class Jobs : SceneTest
 			int before = Constants.GetTotalCash();
 			if (action != "StoreButton")
 				Do("DailySpin.PurchaseSpingByPlay", "PopUp(Clone).setPopUp Title Message OK " + action);
-			Do("wait 0.1", "PopUp(Clone).PopUpAction", "wait 0.3");
+			// A second tap before the pop-up is gone does nothing.
+			Do("wait 0.1", "PopUp(Clone).PopUpAction", "PopUp(Clone).PopUpAction", "wait 0.3");
 			Assert.Equal(before + cash, Constants.GetTotalCash());
 			Assert.Null(Find("PopUp(Clone)"));
 		}
@@ -206,7 +208,9 @@ public class Jobs : SceneTest
 		Assert.Equal(line.GetPosition(1).y - 1.5f, PlayerCtrl.targetPosition.y, 3);
 		Assert.False(controls.activeSelf);
 		Assert.NotNull(Find("Rope Hit Point"));
-		Do("wait 3");
+		Do("wait 1");
+		Assert.True(Vector3.Distance(Find("Fighter Player").transform.position, line.GetPosition(0)) < 0.2f);
+		Do("wait 2");
 		Assert.Equal(PlayerCtrl.targetPosition, Find("Fighter Player").transform.position);
 		Assert.False(RopeController.isRopeCreated || PlayerInputCtrl.isRope || line.enabled);
 		Assert.True(controls.activeSelf);
@@ -249,6 +253,18 @@ public class Jobs : SceneTest
 		fighter.rotation = Quaternion.Euler(0, 180, 0);
 		Do("wait 2");
 		Assert.Equal(10f, camera.position.z, 2);
+		// Turned back on before its look-at object is there, the camera waits for it.
+		GameObject lookAt = Find("CameraLookAt");
+		lookAt.SetActive(false);
+		PlayerInputCtrl.isFly = true;
+		Do("Main Camera.SwitchCam");
+		PlayerInputCtrl.isFly = false;
+		Do("Main Camera.SwitchCam", "wait 0.5");
+		fighter.position = Vector3.zero;
+		fighter.rotation = Quaternion.identity;
+		lookAt.SetActive(true);
+		Do("wait 2");
+		Assert.True(Vector3.Distance(camera.position, new Vector3(0, 2.5f, -3)) < 0.05f);
 		Do("Fighter Player.OnNormalFlyDown", "Main Camera.SwitchCam");
 		Assert.True(Get<SmoothFollow>("Main Camera").enabled);
 		Assert.False(Get<SmoothCameraFollowBumper>("Main Camera").enabled);
@@ -265,7 +281,7 @@ public class Jobs : SceneTest
 		Assert.Equal("/xee/subscribe.php", WebStandIn.Received[^1]);
 		PlayerPrefs.SetString("PlayerGPS", "player@example.com");
 		Do("WWWFormScore.PushData", "wait 0.1");
-		Assert.Equal("/xee/subscribe.php?name=Zennetor&email=player@example.com&city=PK", WebStandIn.Received[^1]);
+		Assert.Equal("/xee/subscribe.php?name=Zennetor&email=player%40example.com&city=PK", WebStandIn.Received[^1]);
 		Assert.Contains("Successplayer@example.com", Engine.Printed);
 	}
 }

@@ -42,6 +42,11 @@ namespace UnityEngine
 				error = e.GetBaseException().Message;
 			}
 		}
+
+		public static string EscapeURL(string s)
+		{
+			return WebUtility.UrlEncode(s);
+		}
 	}
 
 	public class WWWForm { }

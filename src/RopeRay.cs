@@ -13,7 +13,7 @@ public class RopeRay : MonoBehaviour {
 
 	[SerializeField] private GameObject hitPointObj = null;
 	private int ropableMask = 0;
-	private Vector3 temp;
+	private Vector3 targetPoint;
 	private GameObject tempObject;
 
 	void Start () {
@@ -33,10 +33,6 @@ public class RopeRay : MonoBehaviour {
 		// Camera on the same object.
 		Ray ray = gameObject.GetComponent<Camera>().ViewportPointToRay(new Vector3(0.5F, 0.7F, 0));
 		RaycastHit hit;
-		float x = transform.position.x;
-		x += 0.6f;
-		float y = transform.position.y;
-		y += 2f;
 
 		// Only colliders on the "RopeArea" layer within 200 units count. An "IgnoreRay" tag
 		// returns early and skips this frame's rope-start update.
@@ -52,17 +48,17 @@ public class RopeRay : MonoBehaviour {
 			{
 				SetDestination(hit.point);
 				SetLine(hit.point);
-				GameObject dammy = Instantiate(hitPointObj, hit.point, Quaternion.identity) as GameObject;
-				dammy.name = "Rope Hit Point";
+				GameObject ropeHitPoint = Instantiate(hitPointObj, hit.point, Quaternion.identity) as GameObject;
+				ropeHitPoint.name = "Rope Hit Point";
 
-				// temp was filled by SetDestination just above, so the call order matters.
-				PlayerCtrl.targetPosition = temp;
+				// targetPoint was filled by SetDestination just above, so the call order matters.
+				PlayerCtrl.targetPosition = targetPoint;
 				PlayerCtrl.targetTransform = hit.transform;
 				GameObject playerF = GameObject.Find("Fighter Player");
 				if(playerF)
 				{
 					lineStartPoint = playerF.transform;
-					playerF.GetComponent<UnityEngine.NavMeshAgent>().enabled = false;
+					playerF.GetComponent<NavMeshAgent>().enabled = false;
 					playerF.GetComponent<PlayerCtrl>().StartFlying();
 				}
 				else
@@ -138,20 +134,20 @@ public class RopeRay : MonoBehaviour {
 
 	public void SetDestination(Vector3 destination)
 	{
-		temp.x = destination.x;
+		targetPoint.x = destination.x;
 		// The target sits 1.5 below the hit. A hit at y = 10 gives y = 8.5.
-		temp.y = destination.y - 1.5f;
-		temp.z = destination.z;
-		Instantiate (hitPointObj, temp, Quaternion.identity);
+		targetPoint.y = destination.y - 1.5f;
+		targetPoint.z = destination.z;
+		Instantiate (hitPointObj, targetPoint, Quaternion.identity);
 	}
 
 	private void SetState()
 	{
 		// Every FlyingManager in the scene switches to Flying. With none found, this only logs.
-		FlyingManager[] flyingMangerNew = FindObjectsOfType<FlyingManager>();
-		if(flyingMangerNew.Length > 0)
+		FlyingManager[] flyingManagers = FindObjectsOfType<FlyingManager>();
+		if(flyingManagers.Length > 0)
 		{
-			foreach (FlyingManager item in flyingMangerNew)
+			foreach (FlyingManager item in flyingManagers)
 			{
 				item.SetState(State.Flying);
 			}

@@ -342,8 +342,7 @@ public class PlayerCtrl : MonoBehaviour
         myAnim.Rebind();
         myAnim.SetTrigger("Death");
         }
-        UIManager uiManager = FindObjectOfType<UIManager>();
-        uiManager.GameOver();
+        FindObjectOfType<UIManager>().GameOver();
         Destroy(gameObject, 2.0f);
     }
     public void StartIdle(float currentSpeed)
@@ -379,7 +378,7 @@ public class PlayerCtrl : MonoBehaviour
         if (myAnim.GetBool("CombatMode"))
         {
             myAnim.SetFloat("CombatType", 1f);
-            myAnim.SetFloat("WalkType", (float)ShootTypeIndex);
+            myAnim.SetFloat("WalkType", ShootTypeIndex);
         }
         else
         {
@@ -396,7 +395,7 @@ public class PlayerCtrl : MonoBehaviour
         {
             myAnim.SetFloat("CombatType", 2f);
             Debug.Log("Run Anim");
-            myAnim.SetFloat("RunType", (float)ShootTypeIndex);
+            myAnim.SetFloat("RunType", ShootTypeIndex);
         }
         else
         {
@@ -428,7 +427,7 @@ public class PlayerCtrl : MonoBehaviour
         }
         else
         {
-            myAnim.SetFloat("CombatType", (float)ShootTypeIndex);
+            myAnim.SetFloat("CombatType", ShootTypeIndex);
         }
         // Slot 0 and below never fire the gun, so that slot only plays the animation.
         if (ShootTypeIndex > 0)
@@ -547,7 +546,7 @@ public class PlayerCtrl : MonoBehaviour
         Debug.Log("Is JumpUp call...");
         // Above height 6 the fighter is treated as on a roof and gets lower joystick gravity, 6
         // against 9.2, for a longer fall.
-        IsJumpFromRoof = transform.position.y > 6.0f ? true : false;
+        IsJumpFromRoof = transform.position.y > 6.0f;
         Debug.Log("IS JumpUp call : " + IsJumpFromRoof);
         etc.axis.gravity = IsJumpFromRoof ? 6.0f : 9.2f;
         etcButton = etc;

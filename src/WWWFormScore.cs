@@ -23,7 +23,7 @@ public class WWWFormScore : MonoBehaviour {
 	}
     public Text Status;
 
-	private string highscore_url = "www.games-portal.example/xee/subscribe.php";
+	private string subscribe_url = "www.games-portal.example/xee/subscribe.php";
 	private string playName = "Player 1";
 	private int score = -1;
 
@@ -54,10 +54,10 @@ public class WWWFormScore : MonoBehaviour {
             Email=PlayerPrefs.GetString("PlayerGPS");
 			Name = Account.ToString();
 			City = PlayerPrefs.GetString(playerPrefsKey);
-			highscore_url = "http://www.games-portal.example/xee/subscribe.php?name="+Name+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
+			subscribe_url = "http://www.games-portal.example/xee/subscribe.php?name="+Name+"&email="+WWW.EscapeURL(Email)+"&city="+WWW.EscapeURL(City);
         }
 
-        WWW www = new WWW(highscore_url);
+        WWW www = new WWW(subscribe_url);
 
         yield return www;
 
@@ -146,13 +146,13 @@ public class WWWFormScore : MonoBehaviour {
 
         // Only the first result is scanned. The loop stops at the first address_component typed
         // "country", so countryCode holds that component's short_name.
-        foreach (XmlNode eachAdressComponent in reverseGeocodeResult.GetElementsByTagName("result").Item(0).ChildNodes)
+        foreach (XmlNode eachAddressComponent in reverseGeocodeResult.GetElementsByTagName("result").Item(0).ChildNodes)
         {
-            if (eachAdressComponent.Name == "address_component")
+            if (eachAddressComponent.Name == "address_component")
             {
                 Status.text = "address.components";
 
-                foreach (XmlNode eachAddressAttribute in eachAdressComponent.ChildNodes)
+                foreach (XmlNode eachAddressAttribute in eachAddressComponent.ChildNodes)
                 {
                     Status.text = "in last foreach";
                     if (eachAddressAttribute.Name == "short_name")

@@ -58,10 +58,10 @@ public class SmoothCameraFollowBumper : MonoBehaviour {
 		// calculate the current & target rotations
 		Vector3 wantedPosition = target.TransformPoint(0, height, -distance);
 		RaycastHit hitinfo;
-		Vector3 dirY = target.transform.TransformDirection (-1 * Vector3.forward);
+		Vector3 backward = target.TransformDirection (-1 * Vector3.forward);
 		// The ray is cast backwards from the target's offset point. Any hit other than the target
 		// within bumperDistanceCheck pulls the camera to the hit point.
-		if ( Physics.Raycast (target.transform.TransformPoint (bumperRayOffset), dirY , out hitinfo, bumperDistanceCheck) && hitinfo.transform != target) 
+		if ( Physics.Raycast (target.TransformPoint (bumperRayOffset), backward , out hitinfo, bumperDistanceCheck) && hitinfo.transform != target) 
 		{
             print("Is Fly : " + PlayerInputCtrl.isFly);
             // While flying, the rest of the step is skipped, so the camera neither moves nor

@@ -10,13 +10,13 @@ public class DailyBonusController : MonoBehaviour
 	public DailySpinUIController uiController;
 	public float spinTime = 4f;
 
-	public void ChoiceRandom(bool val)
+	public void ChoiceRandom(bool freeSpin)
 	{
 		int choice = Random.Range(1, 9);
-		StartCoroutine(Spin(choice, val));
+		StartCoroutine(Spin(choice, freeSpin));
 	}
 
-	IEnumerator Spin(int choice, bool val)
+	IEnumerator Spin(int choice, bool freeSpin)
 	{
 		float angle = 360f * 5 + (choice - 1) * 45f;
 		for (float t = 0; t < spinTime; t += Time.deltaTime)
@@ -27,6 +27,6 @@ public class DailyBonusController : MonoBehaviour
 			yield return null;
 		}
 		transform.rotation = Quaternion.Euler(0, 0, -angle);
-		uiController.spinComplete(choice, val);
+		uiController.spinComplete(choice, freeSpin);
 	}
 }

@@ -158,10 +158,10 @@ public class DailySpinUIController : MonoBehaviour
 		}
 	}
 
-	public void spinComplete (int choice,bool val=true)
+	public void spinComplete (int choice,bool freeSpin=true)
 	{
-		// With val false the spin count and day rollover are left alone.
-		if(val)
+		// With freeSpin false the spin count and day rollover are left alone.
+		if(freeSpin)
 		{
 			// A stored spin is used first; with none left, the day's free spin is.
 			spinsAvailable = storeManager.GetTotalSpins();

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Flight = NormalFlyingManager.NormalFlyState;
 
-// The rules and branches the jobs rest on.
+// The rules and branches that play rests on.
 public class Rules : SceneTest
 {
 	[Fact]

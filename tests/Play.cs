@@ -6,8 +6,8 @@ using UnityStandardAssets.Utility;
 using Xunit;
 using Flight = NormalFlyingManager.NormalFlyState;
 
-// One test a job, driven by the example's typed lines.
-public class Jobs : SceneTest
+// One test for each thing the game does, driven by the example's typed lines.
+public class Play : SceneTest
 {
 	[Fact]
 	public void DailySpinGivesTheFreeSpinsRewardThenCountsDown()
